@@ -120,7 +120,7 @@ public class GamePanel : BasePanel {
             fileName = Data.Instance.Array[index][1];
             GameData.Instance.curAnswer = fileName;
             s = Data.Instance.getSpriteByName(fileName);
-            initKeyboard(GameData.Instance.curAnswer, 498);
+            initKeyboard(GameData.Instance.curAnswer, Data.idioms.Length);
             if (s != null) { i.sprite = s; i.rectTransform.sizeDelta = new Vector2(i.sprite.textureRect.width, i.sprite.textureRect.height); }
         }
         else if (GameData.Instance.curModel == 1)
@@ -129,7 +129,7 @@ public class GamePanel : BasePanel {
             GameData.Instance.curAnswer = Data.Instance.HeadArray[index][1];         
             transform.Find("bg").Find("paint").gameObject.SetActive(false);
             transform.Find("bg").Find("title").GetComponent<Text>().text = Data.Instance.HeadArray[index][3];
-            initKeyboard(GameData.Instance.curAnswer,99);
+            initKeyboard(GameData.Instance.curAnswer,Data.Instance.HeadArray.Length);
         }
         else if (GameData.Instance.curModel == 2)
         {
@@ -137,7 +137,7 @@ public class GamePanel : BasePanel {
             fileName = Data.animals[index];
             s = (Sprite)Resources.Load("picture/" + fileName, typeof(Sprite)) as Sprite;
             GameData.Instance.curAnswer = Data.Instance.AnimalArray[index][1];
-            initKeyboard(GameData.Instance.curAnswer, 51);
+            initKeyboard(GameData.Instance.curAnswer, Data.animals.Length);
             if (s != null) { i.sprite = s; i.rectTransform.sizeDelta = new Vector2(594,520); }
         }
 
@@ -298,7 +298,7 @@ public class GamePanel : BasePanel {
         {
             if (GameData.Instance.curLevel >= GameData.Instance.Level)
             {
-                if (GameData.Instance.curLevel < 497)
+                if (GameData.Instance.curLevel < Data.idioms.Length - 1)
                 {
                     GameData.Instance.Level++;
                 }
@@ -309,7 +309,7 @@ public class GamePanel : BasePanel {
         {
             if (GameData.Instance.curHeadLevel >= GameData.Instance.LevelHead)
             {
-                if (GameData.Instance.curHeadLevel < 98)
+                if (GameData.Instance.curHeadLevel < Data.Instance.HeadArray.Length - 1)
                 {
                     GameData.Instance.LevelHead++;
                 }
@@ -320,7 +320,7 @@ public class GamePanel : BasePanel {
         {
             if (GameData.Instance.curAnimalLevel >= GameData.Instance.LevelAnimal)
             {
-                if (GameData.Instance.curAnimalLevel < 50)
+                if (GameData.Instance.curAnimalLevel < Data.animals.Length - 1)
                 {
                     GameData.Instance.LevelAnimal++;
                 }
