@@ -191,6 +191,11 @@ public class GameTests
         run("startGame", "gotoHead");
         Assert.Equal("《论语》记录了他和弟子的言行", text("GamePanel(Clone)/bg/title"));
         Assert.False(shown("GamePanel(Clone)/bg/paint"));
+        string other = "key" + Array.FindIndex(keyboard(), k => !"孔子".Contains(k));
+        answer("子孔");
+        run("keyClick " + other);
+        Assert.True(shown("GamePanel(Clone)/keyboard/" + other));
+        run("answerClick1", "answerClick2");
         answer("孔子");
         run("wait 2");
         Assert.Equal("孔子", text("ResultPanel(Clone)/bg/title"));

@@ -240,7 +240,7 @@ public class GamePanel : BasePanel {
 
         cancelThinking();
         Sound.Instance.PlayEffect("click");
-        for (int i = 0; i < 4; i++)//填在下标小的空里面
+        for (int i = 0; i < GameData.Instance.curAnswer.Length; i++)//填在下标小的空里面
         {
             if (answer[i] == -1)
             {
