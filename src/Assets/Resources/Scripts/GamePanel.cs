@@ -68,11 +68,11 @@ public class GamePanel : BasePanel {
         {
             if (i < s.Length)
             {
-                transform.Find("answer" + i + string.Empty).gameObject.SetActive(true);
+                transform.Find("answer" + i).gameObject.SetActive(true);
             }
             else
             {
-                transform.Find("answer" + i + string.Empty).gameObject.SetActive(false);
+                transform.Find("answer" + i).gameObject.SetActive(false);
             }
         }
 
@@ -80,9 +80,9 @@ public class GamePanel : BasePanel {
         {
             for (int i = 0; i < 4; i++)
             {
-                Vector3 v = transform.Find("answer" + i + string.Empty).localPosition;
+                Vector3 v = transform.Find("answer" + i).localPosition;
                 v.x += 105;
-                transform.Find("answer" + i + string.Empty).localPosition = v;
+                transform.Find("answer" + i).localPosition = v;
             }
         }
 
@@ -135,7 +135,7 @@ public class GamePanel : BasePanel {
         {
             int index = GameData.Instance.curAnimalLevel;
             fileName = Data.animals[index];
-            s = (Sprite)Resources.Load("picture/" + fileName, typeof(Sprite)) as Sprite;
+            s = (Sprite)Resources.Load("picture/" + fileName, typeof(Sprite));
             GameData.Instance.curAnswer = Data.Instance.AnimalArray[index][1];
             initKeyboard(GameData.Instance.curAnswer, Data.animals.Length);
             if (s != null) { i.sprite = s; i.rectTransform.sizeDelta = new Vector2(594,520); }
@@ -219,7 +219,6 @@ public class GamePanel : BasePanel {
     //数组洗牌，将里面的值交换顺序，让每个位置的字都随机
     public string[] disruptedItems(string[] arrays)
     {
-        Random a = new Random();
         string s = string.Empty;
         for (int i = 0; i < arrays.Length; i++)
         {
@@ -245,7 +244,7 @@ public class GamePanel : BasePanel {
             if (answer[i] == -1)
             {
                 answer[i] = index;
-                transform.Find("answer" + i + string.Empty).Find("Text").GetComponent<Text>().text = keyboardkeys[index];
+                transform.Find("answer" + i).Find("Text").GetComponent<Text>().text = keyboardkeys[index];
                 Transform k1 = transform.Find("keyboard");
                 k1.Find("key" + index).gameObject.SetActive(false);
                 break;
@@ -380,7 +379,7 @@ public class GamePanel : BasePanel {
         {
             Transform k1 = transform.Find("keyboard");
             k1.Find("key" + answer[index]).gameObject.SetActive(true);
-            transform.Find("answer" + index + string.Empty).Find("Text").GetComponent<Text>().text = string.Empty;
+            transform.Find("answer" + index).Find("Text").GetComponent<Text>().text = string.Empty;
             answer[index] = -1;
             transform.Find("success").gameObject.SetActive(false);
             transform.Find("fail").gameObject.SetActive(false);
@@ -400,7 +399,7 @@ public class GamePanel : BasePanel {
                     {
                         answerClick(i);
                         answer[i] = j;
-                        transform.Find("answer" + i + string.Empty).Find("Text").GetComponent<Text>().text = keyboardkeys[j];
+                        transform.Find("answer" + i).Find("Text").GetComponent<Text>().text = keyboardkeys[j];
                         Transform k1 = transform.Find("keyboard");
                         k1.Find("key" + j).gameObject.SetActive(false);
                         break;

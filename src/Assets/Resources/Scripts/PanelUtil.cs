@@ -31,7 +31,7 @@ public class PanelUtil {
     {
             Transform canvas = GameObject.Find("GameCanvas").transform;
             GameObject prefab = (GameObject)Resources.Load("Prefabs/" + panel_toast);
-             GameObject ob =   Object.Instantiate(prefab, canvas) as GameObject;
+             GameObject ob = Object.Instantiate(prefab, canvas);
             ob.GetComponent<ToastPanel>().setMessage(msg);   
     }
 }
