@@ -111,7 +111,7 @@ public class GamePanel : BasePanel {
     //配置初始的图片内容，和玩法的分支
     public void initPaint()
     {
-        Image i = transform.Find("bg").Find("paint").GetComponent<Image>();
+        Image paint = transform.Find("bg").Find("paint").GetComponent<Image>();
         Sprite s = null;
 
         if (GameData.Instance.curModel == 0)
@@ -121,7 +121,7 @@ public class GamePanel : BasePanel {
             GameData.Instance.curAnswer = fileName;
             s = Data.Instance.getSpriteByName(fileName);
             initKeyboard(GameData.Instance.curAnswer, Data.idioms.Length);
-            if (s != null) { i.sprite = s; i.rectTransform.sizeDelta = new Vector2(i.sprite.textureRect.width, i.sprite.textureRect.height); }
+            if (s != null) { paint.sprite = s; paint.rectTransform.sizeDelta = new Vector2(paint.sprite.textureRect.width, paint.sprite.textureRect.height); }
         }
         else if (GameData.Instance.curModel == 1)
         {
@@ -138,7 +138,7 @@ public class GamePanel : BasePanel {
             s = (Sprite)Resources.Load("picture/" + fileName, typeof(Sprite));
             GameData.Instance.curAnswer = Data.Instance.AnimalArray[index][1];
             initKeyboard(GameData.Instance.curAnswer, Data.animals.Length);
-            if (s != null) { i.sprite = s; i.rectTransform.sizeDelta = new Vector2(594,520); }
+            if (s != null) { paint.sprite = s; paint.rectTransform.sizeDelta = new Vector2(594,520); }
         }
 
         initAnswer(GameData.Instance.curAnswer);
@@ -178,17 +178,17 @@ public class GamePanel : BasePanel {
             for (int j = 0; j < s.Length; j++)//循环，逐字放进键盘
             {
                 //判断是否已经有这个字，解决了键盘里有重复字的问题
-                bool hasthis = true;
+                bool isNew = true;
                 for (int l = 0; l < i; l++)
                 {
                     if (keyboardkeys[l] == s.Substring(j, 1))
                     {
-                        hasthis = false;
+                        isNew = false;
                         break;
                     }
                 }
 
-                if (hasthis && i < 24)//如果这个字不重复，且小于最大值，就放进去
+                if (isNew && i < 24)//如果这个字不重复，且小于最大值，就放进去
                 {
                     keyboardkeys[i] = s.Substring(j, 1);
                     i++;
@@ -204,11 +204,11 @@ public class GamePanel : BasePanel {
 
 
         //现在已经得到键盘数组了，开始放字
-        Transform k1 = transform.Find("keyboard");
+        Transform keyboard = transform.Find("keyboard");
         GameObject prefab = (GameObject)Resources.Load("Prefabs/keys");
         for (int j = 0; j < 24; j++)
         {
-            GameObject key = Instantiate(prefab, k1);
+            GameObject key = Instantiate(prefab, keyboard);
             key.transform.localPosition = new Vector3(-294 + ((j % 8) * 84), 78 - ((j / 8) * 78));
             key.transform.Find("Text").GetComponent<Text>().text = keyboardkeys[j];
             key.transform.Find("index").GetComponent<Text>().text = j + string.Empty;
@@ -245,8 +245,8 @@ public class GamePanel : BasePanel {
             {
                 answer[i] = index;
                 transform.Find("answer" + i).Find("Text").GetComponent<Text>().text = keyboardkeys[index];
-                Transform k1 = transform.Find("keyboard");
-                k1.Find("key" + index).gameObject.SetActive(false);
+                Transform keyboard = transform.Find("keyboard");
+                keyboard.Find("key" + index).gameObject.SetActive(false);
                 break;
             }
         }
@@ -377,8 +377,8 @@ public class GamePanel : BasePanel {
 
         if (answer[index] != -1)
         {
-            Transform k1 = transform.Find("keyboard");
-            k1.Find("key" + answer[index]).gameObject.SetActive(true);
+            Transform keyboard = transform.Find("keyboard");
+            keyboard.Find("key" + answer[index]).gameObject.SetActive(true);
             transform.Find("answer" + index).Find("Text").GetComponent<Text>().text = string.Empty;
             answer[index] = -1;
             transform.Find("success").gameObject.SetActive(false);
@@ -400,8 +400,8 @@ public class GamePanel : BasePanel {
                         answerClick(i);
                         answer[i] = j;
                         transform.Find("answer" + i).Find("Text").GetComponent<Text>().text = keyboardkeys[j];
-                        Transform k1 = transform.Find("keyboard");
-                        k1.Find("key" + j).gameObject.SetActive(false);
+                        Transform keyboard = transform.Find("keyboard");
+                        keyboard.Find("key" + j).gameObject.SetActive(false);
                         break;
                     }
                 }
